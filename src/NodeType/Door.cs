@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using Core.Interface.HardwarePack.Data;
+using HardwarePack.MockSystem.Helper;
+using HardwarePack.MockSystem.Provider;
+
+namespace HardwarePack.MockSystem.NodeType
+{
+	public class Door:MockNodeType
+	{
+		public Door() { }
+
+		public override string Id => "Door Strike";
+
+		public override IEnumerable<HardwareEventType> GetAvailableEventTypes() => EventTypeRepo.Instance.GetDataOfGroup(nameof(Door));
+
+		public override IEnumerable<HardwareCommand> GetAvailableCommands() => CommandRepo.Instance.GetDataOfGroup(nameof(Door));
+
+		public override void HandleCommand(string commandId)
+		{
+			switch (commandId)
+			{
+				case "Enable events simulation":
+					// Stop any earlier timer first, so enabling twice does not leave two timers
+					// firing events.
+					_timer?.Stop();
+					var ids = GetAvailableEventTypes().ToList();
+					// Fires every 3000 ms with no initial delay, cycling through the event types
+					// from the first one. An empty event group makes IterateItem divide by zero.
+					_timer = TimerUtil.Start(3000, 0, ids.IterateItem(0, NotifyEventReceived));
+					break;
+				case "Disable events simulation":
+					// Only pauses the timer via Change(-1, -1); it is not disposed, and a later
+					// enable replaces it.
+					_timer?.Stop();
+					break;
+			}
+		}
+
+		private System.Threading.Timer _timer;
+	}
+}

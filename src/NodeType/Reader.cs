@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using Core.Interface.HardwarePack.Data;
+using Core.Interface.HardwarePack.Node;
+using HardwarePack.MockSystem.Provider;
+
+namespace HardwarePack.MockSystem.NodeType
+{
+	public class Reader:MockNodeType, IAccessNodeType, IHardwareNodeType
+	{
+		public override string Id => "Card Reader";
+		
+		public override IEnumerable<HardwareEventType> GetAvailableEventTypes() => EventTypeRepo.Instance.GetDataOfGroup(nameof(Reader));
+		/// <summary>
+		/// The access-denied and access-granted event types are read from separate repository
+		/// groups, not from the "Reader" group.
+		/// </summary>
+		public IEnumerable<HardwareEventType> GetAccessDeniedEventTypes() => EventTypeRepo.Instance.GetDataOfGroup("Reader Access Denied");
+		public IEnumerable<HardwareEventType> GetAccessGrantedEventTypes() => EventTypeRepo.Instance.GetDataOfGroup("Reader Access Granted");
+
+		public override IEnumerable<HardwareCommand> GetAvailableCommands() => CommandRepo.Instance.GetDataOfGroup(nameof(Reader));
+
+		public override void HandleCommand(string commandId)
+		{
+			string evtType;
+			switch (commandId)
+			{
+				// Each command id maps to an event-type id of different spelling, for example
+				// "CARD" maps to "Card".
+				case "Set Reader Mode: PIN":
+					evtType = "Reader Mode: PIN";
+					break;
+				case "Set Reader Mode: CARD":
+					evtType = "Reader Mode: Card";
+					break;
+				default:
+					// Unknown commands raise no event.
+					return;
+			}
+
+			var data = EventTypeRepo.Instance.GetData(evtType);
+			NotifyEventReceived(data);
+		}
+	}
+}
