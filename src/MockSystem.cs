@@ -235,7 +235,8 @@ namespace HardwarePack.MockSystem
 
             TimerUtil.RunDelayed(_config.ConnectingDuration, () =>
             {
-                Status = HardwareSystemStatus.Connected;
+                // A disconnect while connecting wins: only a system still connecting gets connected.
+                if (Status == HardwareSystemStatus.Connecting) Status = HardwareSystemStatus.Connected;
             });
         }
 
@@ -318,7 +319,8 @@ namespace HardwarePack.MockSystem
             if (_config.EnableSystemEvents)
             {
                 // The first tick is delayed by ConnectingDuration plus one interval, so with the
-                // 2000 ms default it comes after 32000 ms.
+                // 2000 ms default it comes after 32000 ms. A second connect replaces the earlier timer.
+                StopSimulatingHeartbeats();
                 _heartbeatTimer = TimerUtil.Start(HeartbeatInterval, _config.ConnectingDuration + HeartbeatInterval, OnHeartbeat);
             }
         }

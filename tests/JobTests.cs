@@ -90,11 +90,14 @@ namespace HardwarePack.MockSystem.Tests
         [Fact]
         public void AdminCommandsDisconnectAndReconnect()
         {
-            IHardwareSystem system = Host.Create();
+            IHardwareSystem system = Host.Create(Host.Settings.Replace(">50<", ">1000<"));
             var statuses = Host.Statuses(system);
 
+            system.SendCommand("0", "Connect system");
+            Assert.Equal(HardwareSystemStatus.Connecting, statuses.Next(0));
             system.SendCommand("0", "Disconnect system");
             Assert.Equal(HardwareSystemStatus.ConnectedFailure, statuses.Next(0));
+            statuses.AssertNone(1500);
             system.SendCommand("0", "Connect system");
             Assert.Equal(HardwareSystemStatus.Connecting, statuses.Next(0));
             Assert.Equal(HardwareSystemStatus.Connected, statuses.Next());
@@ -203,11 +206,13 @@ namespace HardwarePack.MockSystem.Tests
             var afterDispose = Host.Events(disposed);
             var withoutSystemEvents = Host.Events(silent);
             beating.Connect();
+            beating.Connect();
             disposed.Connect();
             silent.Connect();
             ((IDisposable)disposed).Dispose();
 
             Assert.Equal(" SH", heartbeats.Next(40000));
+            heartbeats.AssertNone(1000);
             afterDispose.AssertNone(1000);
             withoutSystemEvents.AssertNone(0);
         }

@@ -12,9 +12,8 @@ namespace HardwarePack.MockSystem.Helper
 
 		public static void Stop(this System.Threading.Timer timer)
 		{
-			// Passing -1 (Timeout.Infinite) for both values suspends the timer without disposing
-			// it.
-			timer?.Change(-1, -1);
+			// Disposes the timer, so a stopped timer is released and never fires again.
+			timer?.Dispose();
 		}
 
 		public static void RunDelayed(int msDelay, Action action)

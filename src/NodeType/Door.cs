@@ -30,8 +30,7 @@ namespace HardwarePack.MockSystem.NodeType
 					_timer = TimerUtil.Start(3000, 0, ids.IterateItem(0, NotifyEventReceived));
 					break;
 				case "Disable events simulation":
-					// Only pauses the timer via Change(-1, -1); it is not disposed, and a later
-					// enable replaces it.
+					// Disposes the timer; a later enable starts a new one.
 					_timer?.Stop();
 					break;
 			}
