@@ -46,13 +46,13 @@ namespace HardwarePack.MockSystem.Provider
         /// </summary>
         private CommandRepo()
         {
-            PopulateReaderCommmands();
+            PopulateReaderCommands();
             PopulateDoorCommands();
             PopulateStateCommands();
             PopulateAdminCommands();
         }
 
-        private void PopulateReaderCommmands()
+        private void PopulateReaderCommands()
         {
             InsertEntries(new string[,]
             {
