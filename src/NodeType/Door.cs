@@ -20,7 +20,7 @@ namespace HardwarePack.MockSystem.NodeType
 		{
 			switch (commandId)
 			{
-				case "Enable events simulation":
+				case CommandRepo.C_DOOR_ENABLE_SIMULATION:
 					// Stop any earlier timer first, so enabling twice does not leave two timers
 					// firing events.
 					_timer?.Stop();
@@ -29,7 +29,7 @@ namespace HardwarePack.MockSystem.NodeType
 					// from the first one. An empty event group makes IterateItem divide by zero.
 					_timer = TimerUtil.Start(3000, 0, ids.IterateItem(0, NotifyEventReceived));
 					break;
-				case "Disable events simulation":
+				case CommandRepo.C_DOOR_DISABLE_SIMULATION:
 					// Disposes the timer; a later enable starts a new one.
 					_timer?.Stop();
 					break;

@@ -17,7 +17,7 @@ namespace HardwarePack.MockSystem.NodeType
 
 		public override string Id => "Digital Input";
 
-		public override IEnumerable<HardwareState> GetAvailableStates() => StateRepo.Instance.GetDataOfGroup("DIO");
+		public override IEnumerable<HardwareState> GetAvailableStates() => StateRepo.Instance.GetDataOfGroup(StateRepo.G_DIO);
 
 		public override IEnumerable<HardwareCommand> GetAvailableCommands() => CommandRepo.Instance.GetDataOfGroup(nameof(Input));
 
@@ -25,7 +25,7 @@ namespace HardwarePack.MockSystem.NodeType
 		{
 			switch (commandId)
 			{
-				case "Enable state changing simulation":
+				case CommandRepo.C_STATE_ENABLE_SIMULATION:
 					_timer?.Stop();
 					var states = GetAvailableStates().ToList();
 					// Starts at index 1 because index 0 is already the current state, so the first
@@ -35,7 +35,7 @@ namespace HardwarePack.MockSystem.NodeType
 					// thread.
 					_timer = TimerUtil.Start(3000, 0, action);
 					break;
-				case "Disable state changing simulation":
+				case CommandRepo.C_STATE_DISABLE_SIMULATION:
 					_timer?.Stop();
 					break;
 			}

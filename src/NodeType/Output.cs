@@ -17,11 +17,11 @@ namespace HardwarePack.MockSystem.NodeType
 		{
 			switch (commandId)
 			{
-				case "Set State: Activated":
-					State = StateRepo.Instance.GetData("Activated");
+				case CommandRepo.C_STATE_SET_ACTIVATED:
+					State = StateRepo.Instance.GetData(StateRepo.S_DIO_ACTIVATED);
 					break;
-				case "Set State: Deactivated":
-					State = StateRepo.Instance.GetData("Deactivated");
+				case CommandRepo.C_STATE_SET_DEACTIVATED:
+					State = StateRepo.Instance.GetData(StateRepo.S_DIO_DEACTIVATED);
 					break;
 				default:
 					// Any other command, such as enabling or disabling the simulation, falls

@@ -14,8 +14,8 @@ namespace HardwarePack.MockSystem.NodeType
 		/// The access-denied and access-granted event types are read from separate repository
 		/// groups, not from the "Reader" group.
 		/// </summary>
-		public IEnumerable<HardwareEventType> GetAccessDeniedEventTypes() => EventTypeRepo.Instance.GetDataOfGroup("Reader Access Denied");
-		public IEnumerable<HardwareEventType> GetAccessGrantedEventTypes() => EventTypeRepo.Instance.GetDataOfGroup("Reader Access Granted");
+		public IEnumerable<HardwareEventType> GetAccessDeniedEventTypes() => EventTypeRepo.Instance.GetDataOfGroup(EventTypeRepo.G_READER_DENIED);
+		public IEnumerable<HardwareEventType> GetAccessGrantedEventTypes() => EventTypeRepo.Instance.GetDataOfGroup(EventTypeRepo.G_READER_GRANTED);
 
 		public override IEnumerable<HardwareCommand> GetAvailableCommands() => CommandRepo.Instance.GetDataOfGroup(nameof(Reader));
 
@@ -26,11 +26,11 @@ namespace HardwarePack.MockSystem.NodeType
 			{
 				// Each command id maps to an event-type id of different spelling, for example
 				// "CARD" maps to "Card".
-				case "Set Reader Mode: PIN":
-					evtType = "Reader Mode: PIN";
+				case CommandRepo.C_READER_MODE_PIN:
+					evtType = EventTypeRepo.E_READER_MODE_PIN;
 					break;
-				case "Set Reader Mode: CARD":
-					evtType = "Reader Mode: Card";
+				case CommandRepo.C_READER_MODE_CARD:
+					evtType = EventTypeRepo.E_READER_MODE_CARD;
 					break;
 				default:
 					// Unknown commands raise no event.
