@@ -260,8 +260,7 @@ namespace HardwarePack.MockSystem
             // Builds controllers "1" and "2", each with sub-controllers "1.1", "1.2" and so on.
             for (int i = 1; i <= 2; i++)
             {
-                IHardwareNode controller = CreateController(i.ToString());
-                _nodes.Add(controller);
+                _nodes.Add(CreateController(i.ToString()));
             }
 
             _nodes.Add(CreateNode<NodeType.StateDemo>("3", "State Demo", false));
@@ -275,8 +274,7 @@ namespace HardwarePack.MockSystem
             {
                 // Sub-controller IDs are dotted paths, such as "2.1", so every ID in the tree
                 // stays distinct.
-                MockNode sc = CreateSubController($"{id}.{i}");
-                controller.AddChild(sc);
+                controller.AddChild(CreateSubController($"{id}.{i}"));
             }
 
             return controller;

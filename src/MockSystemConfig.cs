@@ -44,7 +44,7 @@ namespace HardwarePack.MockSystem
                 // Only "true" or "false" in any case parse here; a blank or missing element fails.
                 if (!bool.TryParse(GetXmlNodeValue(mockSettings, "EnableSystemEvents"), out bool enableSystemEvents))
                 {
-                    throw new Exception($"XML node <EnableSystemEvents> must have value of boolean type.");
+                    throw new Exception("XML node <EnableSystemEvents> must have value of boolean type.");
                 }
 
                 EnableSystemEvents = enableSystemEvents;

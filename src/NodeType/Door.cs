@@ -8,8 +8,6 @@ namespace HardwarePack.MockSystem.NodeType
 {
 	public class Door:MockNodeType
 	{
-		public Door() { }
-
 		public override string Id => "Door Strike";
 
 		public override IEnumerable<HardwareEventType> GetAvailableEventTypes() => EventTypeRepo.Instance.GetDataOfGroup(nameof(Door));

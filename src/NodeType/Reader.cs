@@ -37,8 +37,7 @@ namespace HardwarePack.MockSystem.NodeType
 					return;
 			}
 
-			var data = EventTypeRepo.Instance.GetData(evtType);
-			NotifyEventReceived(data);
+			NotifyEventReceived(EventTypeRepo.Instance.GetData(evtType));
 		}
 	}
 }
