@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Core.Interface.HardwarePack.Data;
 
@@ -14,9 +15,9 @@ namespace HardwarePack.MockSystem.NodeType
 
 		public override string Id => "State Demo";
 
-		public override System.Collections.Generic.IEnumerable<HardwareState> GetAvailableStates() => States;
+		public override IEnumerable<HardwareState> GetAvailableStates() => States;
 
-		public override System.Collections.Generic.IEnumerable<HardwareCommand> GetAvailableCommands() => Commands;
+		public override IEnumerable<HardwareCommand> GetAvailableCommands() => Commands;
 
 		public override void HandleCommand(string commandId)
 		{
@@ -26,12 +27,12 @@ namespace HardwarePack.MockSystem.NodeType
 			if (state != null) State = state;
 		}
 
-		private static readonly System.Collections.Generic.IEnumerable<HardwareState> States = Enum.GetValues(typeof(HardwareStateType))
+		private static readonly IEnumerable<HardwareState> States = Enum.GetValues(typeof(HardwareStateType))
 			.Cast<HardwareStateType>()
 			.Select(type => new HardwareState(type.ToString(), type.ToString(), type))
 			.ToList();
 
-		private static readonly System.Collections.Generic.IEnumerable<HardwareCommand> Commands = States
+		private static readonly IEnumerable<HardwareCommand> Commands = States
 			.Select(state => new HardwareCommand(state.Id, $"Change state to {state.Name}", States.Where(x => x != state)))
 			.ToList();
 	}
